@@ -92,8 +92,7 @@ namespace WPFSurfacePlotter
                 point.X2 = (double)formulae[1].Calculate();
             if (formulae[2] != null)
                 point.X3 = (double)formulae[2].Calculate();
-            Vector3D global = system.LocalToGlobal(point);
-            return global;
+            return system.LocalToGlobal(point);
         }
     }
 }
