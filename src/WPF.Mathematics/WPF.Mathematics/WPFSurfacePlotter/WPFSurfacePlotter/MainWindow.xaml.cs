@@ -122,7 +122,7 @@ namespace WPFSurfacePlotter
             using (StreamReader reader = new StreamReader(path))
             {
                 string str;
-                while (((str = reader.ReadLine()) != null))
+                while ((str = reader.ReadLine()) != null)
                     lines.Add(str);
             }
 
